@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+using System.Linq;
+using TextFormatter.Exceptions;
+using TextFormatter.Segments;
+
+namespace TextFormatter
+{
+    public class IPAWord
+    {
+        public IEnumerable<Segment> symbols;
+
+        public IPAWord(string IPA)
+        {
+            symbols = Segment.Parse(IPA);
+        }
+
+        public IPAWord(string orthography, Parser l)
+        {
+            symbols = l.Parse(orthography);
+        }
+
+        public override string ToString()
+        {
+            return string.Join("", symbols.Select(x => x.symbol));
+        }
+    }
+}
