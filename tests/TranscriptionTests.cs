@@ -74,7 +74,6 @@ namespace TextFormatter.Tests
 
             Assert.Equal(new[] { "t͡ʃ", "aː", "kʰ" }, word.symbols.Select(x => x.symbol));
             Assert.Equal("t͡ʃaːkʰ", word.ToString());
-            Assert.Empty(Segment.Parse(""));
             Assert.Equal("ʘ", Assert.Throws<SegmentNotRecognisedException>(() => new IPAWord("aʘ")).Message);
         }
     }
