@@ -17,6 +17,12 @@ namespace TextFormatter.Tests
 
             Assert.Equal(@"\t{t͡\textipa{S}}a", latex.replaceMultipleUnicodeWithLatex(unicode, "t͡ʃa"));
             Assert.Equal(@"\textipa{S}ip", latex.replaceMultipleUnicodeWithLatex(unicode, "ʃip"));
+            Assert.Equal(@"\t{t͡\textipa{S}}in", latex.replaceMultipleUnicodeWithLatex(unicode, "t͡ʃin"));
+            Assert.Equal(@"\textsubbridge{t}", latex.replaceMultipleUnicodeWithLatex(unicode, "t̪"));
+            Assert.Equal(@"\t{t͡\textipa{\sS}}", latex.Conversion.GetByValue("t͡ʃ̩"));
+            Assert.Equal(@"\textrtaill", latex.Conversion.GetByValue("ɭ"));
+            Assert.Equal(@"\textturny", latex.Conversion.GetByValue("ʎ"));
+            Assert.EndsWith(@"\end{IPA}", latex.Conversion.GetByValue("ʟ̟"));
             Assert.Equal("ʃ", latex.Conversion[@"\textipa{S}"]);
             Assert.Equal(@"\textipa{S}", latex.Conversion.GetByValue("ʃ"));
             Assert.Throws<ValueNotFoundInDictionaryException>(() => latex.Conversion.GetByValue("ʘ"));
@@ -34,6 +40,7 @@ namespace TextFormatter.Tests
             Assert.Contains("kʷ", map.AllSegments);
             Assert.Equal(new Dictionary<string, bool> { { "round", false }, { "back", true }, { "low", true }, { "high", false } },
                 map.getVowelTags("aː"));
+            Assert.False(map.getVowelTags("ɯ")["round"]);
             Assert.Throws<SegmentNotRecognisedException>(() => map.GetDefaultPlace("ʘ"));
         }
 

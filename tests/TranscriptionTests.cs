@@ -28,6 +28,7 @@ namespace TextFormatter.Tests
             var parser = new Parser(WriteFile("th,θ", "y,j", "p,p", "o,o", "n,n"));
 
             Assert.Equal(new[] { "p", "y", "th", "o", "n" }, parser.DivideWord("python"));
+            Assert.Equal(new[] { "a", "sh" }, new Parser(new Dictionary<string, string> { { "a.", "aː" }, { "sh", "ʃ" }, { "a", "a" } }).DivideWord("ash"));
             Assert.Equal("pjθon", new IPAWord("python", parser).ToString());
             Assert.Equal("pjθon", new IPAWord("python", new Parser(WriteFile("th;θ", "y;j", "p;p", "o;o", "n;n"), ';')).ToString());
         }

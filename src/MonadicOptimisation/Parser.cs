@@ -131,7 +131,7 @@ namespace TextFormatter
         public IEnumerable<string> DivideWord(string inputWord)
         {
             // Regex split on spellings longer than one letter
-            var wordparts = Regex.Split(inputWord, string.Format(@"({0})", string.Join("|", MultiLetterSpelling))).Where(x => x != "");
+            var wordparts = Regex.Split(inputWord, string.Format(@"({0})", string.Join("|", MultiLetterSpelling.Select(Regex.Escape)))).Where(x => x != "");
             return parseLetters(wordparts, MultiLetterSpelling);
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace TextFormatter.Segments
@@ -21,6 +22,7 @@ namespace TextFormatter.Segments
 
         public string replaceMultipleUnicodeWithLatex(List<string> unicode, string line)
         {
+            if (unicode.Contains(line)) return replaceUnicodeWithLatex(line);
             for (var i = 1; i < line.Length; i++)
             {
                 var firsthalf = line.Substring(0, i);
@@ -37,6 +39,8 @@ namespace TextFormatter.Segments
             {
                 var firsthalf = line.Substring(0, i);
                 var firstsegment = line.Substring(i, line.Length - i);
+                // A combining mark belongs to the symbol before it, so never split there.
+                if (CharUnicodeInfo.GetUnicodeCategory(line[i]) == UnicodeCategory.NonSpacingMark) continue;
                 if (unicode.Contains(firsthalf))
                 {
                     var latex = replaceUnicodeWithLatex(firsthalf);
@@ -235,10 +239,10 @@ namespace TextFormatter.Segments
             consonants.Add(@"l", "l");
             consonants.Add(@"\textsyllabic{l}", "l̩");
             consonants.Add(@"\textsubbar{l}", "l̠");
-            consonants.Add(@"\textrtaill", "l̠");
-            consonants.Add(@"\textturny", "ɭ");
+            consonants.Add(@"\textrtaill", "ɭ");
+            consonants.Add(@"\textturny", "ʎ");
             consonants.Add(@"\begin{IPA} +\;G \end{IPA}", "ʎ");
-            consonants.Add(@"\begin{IPA}\|+\;L\end{ipa}", "ʟ̟");
+            consonants.Add(@"\begin{IPA}\|+\;L\end{IPA}", "ʟ̟");
             consonants.Add(@"\textscl", "ʟ");
             consonants.Add(@"\textsubbar{\textscl}", "ʟ̠");
             consonants.Add(@"\textltilde", "ɫ");
@@ -277,7 +281,7 @@ namespace TextFormatter.Segments
             foreach (var pair in consonants.ToList())
             {
                 if (!pair.Key.Contains(@"textipa{")) consonants.Add(@"\textipa{\s{" + pair.Key + @"}}", pair.Value + "̩");
-                else consonants.Add(pair.Key.Replace("{", @"{\s"), pair.Value + "̩");
+                else consonants.Add(pair.Key.Insert(pair.Key.IndexOf("textipa{") + "textipa{".Length, @"\s"), pair.Value + "̩");
             }
         }
 

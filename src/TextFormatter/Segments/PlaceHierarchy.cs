@@ -31,7 +31,9 @@ namespace TextFormatter.Segments
             {6, new Place(PlaceName.retroflex, 6)},
             {7, new Place(PlaceName.palatal, 7)},
             {8, new Place(PlaceName.velar, 8)},
-            {9, new Place(PlaceName.uvular, 9)}
+            {9, new Place(PlaceName.uvular, 9)},
+            {10, new Place(PlaceName.pharyngeal, 10)},
+            {11, new Place(PlaceName.glottal, 11)}
         };
 
         private static Dictionary<int, Place> defaultMap

@@ -87,7 +87,6 @@ namespace TextFormatter.Segments
             rounded.Add("ɒ");
             rounded.Add("ɔ");
             rounded.Add("ɞ");
-            rounded.Add("ɯ");
             rounded.Add("o");
             rounded.Add("ɵ");
             rounded.Add("ø");
@@ -98,7 +97,7 @@ namespace TextFormatter.Segments
             rounded.Add("ʊ");
             rounded.Add("y");
             rounded.Add("ʏ");
-            var unrounded = new List<String>() { "a","ɐ","ɑ","e","ɛ","ə","ɚ","ɘ","ɜ","ɝ","ɤ","i","ɪ","ɨ","ʌ","æ"};
+            var unrounded = new List<String>() { "a","ɐ","ɑ","e","ɛ","ə","ɚ","ɘ","ɜ","ɝ","ɤ","i","ɪ","ɨ","ɯ","ʌ","æ"};
             if (rounded.Contains(segmentString))
             {
                 inter.Add("round", true);
