@@ -14,9 +14,9 @@ namespace TextFormatter
             symbols = Segment.Parse(IPA);
         }
 
-        public IPAWord(string orthography, Parser l)
+        public IPAWord(string orthography, Parser parser)
         {
-            symbols = l.Parse(orthography);
+            symbols = parser.Parse(orthography);
         }
 
         public override string ToString()

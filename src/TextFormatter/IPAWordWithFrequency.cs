@@ -8,13 +8,13 @@ namespace TextFormatter
         public readonly decimal FrequencyPerMillion;
         public readonly decimal LogFrequency;
 
-        public IPAWordWithFrequency(string orthography, Parser l, decimal freqPerMillion, decimal logfrequency) : base(orthography, l)
+        public IPAWordWithFrequency(string orthography, Parser parser, decimal freqPerMillion, decimal logfrequency) : base(orthography, parser)
         {
             FrequencyPerMillion = freqPerMillion;
             LogFrequency = logfrequency;
         }
 
-        public IPAWordWithFrequency(string orthography, Parser l, decimal freqPerMillion) : base(orthography, l)
+        public IPAWordWithFrequency(string orthography, Parser parser, decimal freqPerMillion) : base(orthography, parser)
         {
             FrequencyPerMillion = freqPerMillion;
         }

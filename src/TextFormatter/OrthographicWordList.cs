@@ -11,10 +11,10 @@ namespace TextFormatter
 
         public List<string> orthographicForms { get { return words; } }
 
-        public OrthographicWordList(string filepath, Parser l)
+        public OrthographicWordList(string filepath, Parser parser)
         {
             this.words = File.ReadAllLines(filepath).ToList();
-            this.parser = l;
+            this.parser = parser;
         }
 
         public OrthographicWordList()

@@ -88,17 +88,17 @@ namespace TextFormatter
             }
         }
 
-        private static Dictionary<string, string> getSpelling(string spelling)
+        private static Dictionary<string, string> getSpelling(string spellingFilename)
         {
-            return getSpelling(spelling, ',');
+            return getSpelling(spellingFilename, ',');
         }
 
-        private static Dictionary<string, string> getSpelling(string spelling, char separator)
+        private static Dictionary<string, string> getSpelling(string spellingFilename, char separator)
         {
             var fileSpelling = new Dictionary<string, string>();
             var duplicates = new List<string>();
 
-            foreach (string line in System.IO.File.ReadAllLines(spelling))
+            foreach (string line in System.IO.File.ReadAllLines(spellingFilename))
             {
                 var values = line.Split(separator);
 

@@ -14,7 +14,7 @@ namespace TextFormatter
             Words = words;
         }
 
-        public static WordListWithFrequency ParseFile(string filepath, Parser l, char separator)
+        public static WordListWithFrequency ParseFile(string filepath, Parser parser, char separator)
         {
             var words = new List<IPAWordWithFrequency>();
             var badLines = new List<string>();
@@ -27,7 +27,7 @@ namespace TextFormatter
 
                     if (columns.Length == 2)
                         // If there only columns is the orthography and frequency
-                        words.Add(new IPAWordWithFrequency(columns[0], l, decimal.Parse(columns[1])));
+                        words.Add(new IPAWordWithFrequency(columns[0], parser, decimal.Parse(columns[1])));
                     else
                         throw new Exception(@"Word list format not recognised. There were " + columns.Count() + " columns found.");
                 }

@@ -26,11 +26,11 @@ namespace TextFormatter.Segments
             for (var i = 1; i < line.Length; i++)
             {
                 var firsthalf = line.Substring(0, i);
-                var segment2 = line.Substring(i, line.Length - i);
-                if (unicode.Contains(firsthalf) & unicode.Contains(segment2))
+                var secondhalf = line.Substring(i, line.Length - i);
+                if (unicode.Contains(firsthalf) & unicode.Contains(secondhalf))
                 {
                     var latex = replaceUnicodeWithLatex(firsthalf);
-                    var latex2 = replaceUnicodeWithLatex(segment2);
+                    var latex2 = replaceUnicodeWithLatex(secondhalf);
                     return latex + latex2;
                 }
             }
@@ -38,19 +38,19 @@ namespace TextFormatter.Segments
             for (var i = 1; i < line.Length; i++)
             {
                 var firsthalf = line.Substring(0, i);
-                var firstsegment = line.Substring(i, line.Length - i);
+                var secondhalf = line.Substring(i, line.Length - i);
                 // A combining mark belongs to the symbol before it, so never split there.
                 if (CharUnicodeInfo.GetUnicodeCategory(line[i]) == UnicodeCategory.NonSpacingMark) continue;
                 if (unicode.Contains(firsthalf))
                 {
                     var latex = replaceUnicodeWithLatex(firsthalf);
-                    var latex2 = replaceMultipleUnicodeWithLatex(unicode, firstsegment);
+                    var latex2 = replaceMultipleUnicodeWithLatex(unicode, secondhalf);
                     return latex + latex2;
                 }
-                if (!unicode.Contains(firstsegment)) continue;
+                if (!unicode.Contains(secondhalf)) continue;
 
                 var latex3 = replaceMultipleUnicodeWithLatex(unicode, firsthalf);
-                var latex4 = replaceUnicodeWithLatex(firstsegment);
+                var latex4 = replaceUnicodeWithLatex(secondhalf);
                 return latex3 + latex4;
             }
 

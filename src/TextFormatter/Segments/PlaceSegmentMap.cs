@@ -197,17 +197,17 @@ namespace TextFormatter.Segments
             return inter;
         }
 
-        private void addPalatalAndLabialAndAspiration(List<string> duplicates, IEnumerable<KeyValuePair<string, Places>> longDoublePlaces)
+        private void addPalatalAndLabialAndAspiration(List<string> duplicates, IEnumerable<KeyValuePair<string, Places>> longPlaces)
         {
-            foreach (var kv in longDoublePlaces.Select(x => new KeyValuePair<string, Places>(x.Key + "ʰ", x.Value)))
+            foreach (var kv in longPlaces.Select(x => new KeyValuePair<string, Places>(x.Key + "ʰ", x.Value)))
             {
                 addToAllPlaces(kv, duplicates);
             }
-            foreach (var kv in combineWithDiacritic(longDoublePlaces, new KeyValuePair<string, Places>("ʷ", new Places( placeHierarchy.get(PlaceName.labial)))))
+            foreach (var kv in combineWithDiacritic(longPlaces, new KeyValuePair<string, Places>("ʷ", new Places( placeHierarchy.get(PlaceName.labial)))))
             {
                 addToAllPlaces(kv, duplicates);
             }
-            foreach (var kv in combineWithDiacritic(longDoublePlaces, new KeyValuePair<string, Places>("ʲ", new Places( placeHierarchy.get(PlaceName.palatal)))))
+            foreach (var kv in combineWithDiacritic(longPlaces, new KeyValuePair<string, Places>("ʲ", new Places( placeHierarchy.get(PlaceName.palatal)))))
             {
                 addToAllPlaces(kv, duplicates);
             }
@@ -235,10 +235,10 @@ namespace TextFormatter.Segments
                 .ForEach(x => newDictionary.Add(x.Key, x.Value));
             }
 
-            var palatsToRemove = combineWithDiacritic(newDictionary, new KeyValuePair<string, Places>("ʲ", new Places(placeHierarchy.get(PlaceName.palatal))));
-            var labsToRemove = combineWithDiacritic(newDictionary, new KeyValuePair<string, Places>("ʷ", new Places(placeHierarchy.get(PlaceName.labial))));
-            palatsToRemove.ToList().ForEach(x => newDictionary.Add(x.Key, x.Value));
-            labsToRemove.ToList().ForEach(x => newDictionary.Add(x.Key, x.Value));
+            var palatalized = combineWithDiacritic(newDictionary, new KeyValuePair<string, Places>("ʲ", new Places(placeHierarchy.get(PlaceName.palatal))));
+            var labialized = combineWithDiacritic(newDictionary, new KeyValuePair<string, Places>("ʷ", new Places(placeHierarchy.get(PlaceName.labial))));
+            palatalized.ToList().ForEach(x => newDictionary.Add(x.Key, x.Value));
+            labialized.ToList().ForEach(x => newDictionary.Add(x.Key, x.Value));
 
             foreach (var kv in undiacriticed)
             {
