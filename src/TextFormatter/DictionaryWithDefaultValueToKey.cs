@@ -10,8 +10,7 @@ namespace TextFormatter
         {
             try
             {
-                var r = this.First(kv => object.Equals(kv.Value, v));
-                return r.Key;
+                return this.First(kv => object.Equals(kv.Value, v)).Key;
             }
             catch
             {

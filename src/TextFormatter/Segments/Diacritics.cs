@@ -51,7 +51,7 @@ namespace TextFormatter.Segments
 
         public static void RemoveCombos(List<string> segments, string problemCombo)
         {
-            foreach (var item in segments.Where(x => x.ToString().Contains(problemCombo)).ToList())
+            foreach (var item in segments.Where(x => x.Contains(problemCombo)).ToList())
             {
                 segments.Remove(item);
             }

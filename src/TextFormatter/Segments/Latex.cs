@@ -29,9 +29,7 @@ namespace TextFormatter.Segments
                 var secondhalf = line.Substring(i, line.Length - i);
                 if (unicode.Contains(firsthalf) & unicode.Contains(secondhalf))
                 {
-                    var latex = replaceUnicodeWithLatex(firsthalf);
-                    var latex2 = replaceUnicodeWithLatex(secondhalf);
-                    return latex + latex2;
+                    return replaceUnicodeWithLatex(firsthalf) + replaceUnicodeWithLatex(secondhalf);
                 }
             }
 
@@ -43,15 +41,11 @@ namespace TextFormatter.Segments
                 if (CharUnicodeInfo.GetUnicodeCategory(line[i]) == UnicodeCategory.NonSpacingMark) continue;
                 if (unicode.Contains(firsthalf))
                 {
-                    var latex = replaceUnicodeWithLatex(firsthalf);
-                    var latex2 = replaceMultipleUnicodeWithLatex(unicode, secondhalf);
-                    return latex + latex2;
+                    return replaceUnicodeWithLatex(firsthalf) + replaceMultipleUnicodeWithLatex(unicode, secondhalf);
                 }
                 if (!unicode.Contains(secondhalf)) continue;
 
-                var latex3 = replaceMultipleUnicodeWithLatex(unicode, firsthalf);
-                var latex4 = replaceUnicodeWithLatex(secondhalf);
-                return latex3 + latex4;
+                return replaceMultipleUnicodeWithLatex(unicode, firsthalf) + replaceUnicodeWithLatex(secondhalf);
             }
 
             return "Error";

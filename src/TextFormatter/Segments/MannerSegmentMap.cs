@@ -30,7 +30,7 @@ namespace TextFormatter.Segments
                     {
                         allManners.Add(kvp.Key, kvp.Value);
                     }
-                    catch (ArgumentException argex)
+                    catch (ArgumentException)
                     {
                         duplicates.Add(kvp.Key);
                     }
@@ -46,12 +46,11 @@ namespace TextFormatter.Segments
         {
             try
             {
-                var bob = SonorityHierarchy.Exhaustive.MannerByName[allManners[s]];
-                return bob;
+                return SonorityHierarchy.Exhaustive.MannerByName[allManners[s]];
             }
-            catch (KeyNotFoundException kex)
+            catch (KeyNotFoundException)
             {
-                throw new SegmentNotRecognisedException(s.ToString());
+                throw new SegmentNotRecognisedException(s);
             }
         }
         public IEnumerable<string> AllSegments
@@ -67,7 +66,7 @@ namespace TextFormatter.Segments
             get
             {
                 addDiacritics();
-                var d = new Dictionary<List<string>, MannerName>() 
+                return new Dictionary<List<string>, MannerName>() 
                 { 
                     {this.vowels, MannerName.vowel},
                     {this.glides, MannerName.glide},
@@ -78,8 +77,6 @@ namespace TextFormatter.Segments
                     {this.plosives, MannerName.plosive}, 
                     {new List<string>(){""}, MannerName.empty} 
                 };
-
-                return d;
             }
         }
 

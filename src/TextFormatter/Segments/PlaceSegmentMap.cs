@@ -70,10 +70,9 @@ namespace TextFormatter.Segments
         private Dictionary<String, Dictionary<String, Boolean>> allVowelTags()
         {
             var dict = new Dictionary<String, Dictionary<String, Boolean>>();
-            foreach (var a in allVowels)
+            foreach (var vowel in allVowels)
             {
-                var inter = getTags(a);
-                dict.Add(a, inter);
+                dict.Add(vowel, getTags(vowel));
             }
             return dict;
         }
